@@ -820,7 +820,7 @@ public class MainScript : MonoBehaviour
             case 'b': Au[57].Play(); break;
             case 'B': Au[58].Play(); break;
             case 'n': Au[59].Play(); break;
-            case 'M': Au[60].Play(); break;
+            case 'm': Au[60].Play(); break;
         }
     }
 
