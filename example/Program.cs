@@ -12,7 +12,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    private static readonly string[] Canvases = { "CanvasStart", "CanvasGO", "CanvasChe", "CanvasSong", "CanvasPlay", "CanvasGuide", "CanvasNen", "CanvasQuit" };
+    public static readonly string[] Canvases = { "CanvasStart", "CanvasGO", "CanvasChe", "CanvasSong", "CanvasPlay", "CanvasGuide", "CanvasNen", "CanvasQuit" };
     private static readonly string[] Texts = { "TextGO", "EasyGO", "HardGO", "ScoreGO" };
     private static readonly Sprite Black = new Sprite("Black"), White = new Sprite("White"), Tran = new Sprite("Tran"), Blue = new Sprite("Blue"),
         Red = new Sprite("Red"), Green = new Sprite("Green"), PlayGame = new Sprite("PlayGame"), PlayGameGach = new Sprite("PlayGameGach");

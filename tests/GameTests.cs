@@ -31,11 +31,7 @@ public class GameTests
 
     private static string TextOf(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
 
-    private static string[] Enabled()
-    {
-        string[] canvases = { "CanvasStart", "CanvasGO", "CanvasChe", "CanvasSong", "CanvasPlay", "CanvasGuide", "CanvasNen", "CanvasQuit" };
-        return canvases.Where(c => GameObject.Find(c).GetComponent<Canvas>().enabled).ToArray();
-    }
+    private static string[] Enabled() { return Program.Canvases.Where(c => GameObject.Find(c).GetComponent<Canvas>().enabled).ToArray(); }
 
     private static int[] BlackTiles(int first) { return Enumerable.Range(first, 4).Where(i => SpriteOf("Button" + i) == "Black").ToArray(); }
 
