@@ -720,8 +720,9 @@ public class MainScript : MonoBehaviour
         }
         if (KetThuc && !KTBlink && Time.time - BDDemBlink > 1f) { CanGO.enabled = true; CanPlay.enabled = false; CanNen.enabled = false; CanChe.enabled = false; }
         // Once the two-tile window has passed, any black tile still in the tapping row 5-8 is
-        // taken as a miss. It is blinked against black rather than white.
-        if (KTPhim1 && (Time.time - TGPhim1 > TGGiuaHaiPhim))
+        // taken as a miss, unless a wrong tap has already ended the game. It is blinked against
+        // black rather than white.
+        if (KTPhim1 && !KetThuc && (Time.time - TGPhim1 > TGGiuaHaiPhim))
         {
             // The loop does not stop at the first black tile found. If several remain, the last
             // one found is the one that blinks.
