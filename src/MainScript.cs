@@ -850,11 +850,13 @@ public class MainScript : MonoBehaviour
             GooglePlayGames.PlayGamesPlatform.Activate();
             Social.localUser.Authenticate((bool success) =>
             {
-                if (success) DaLogin = true;
+                if (success) { DaLogin = true; ShowTop(); }
             });
         }
-        // Both stored best times are sent each time before the leaderboard is shown.
-        if (DaLogin)
+        else ShowTop();
+        // Both stored best times are sent each time before the leaderboard is shown. Sign-in
+        // answers when it completes, so a press that signs in sends them from its callback.
+        void ShowTop()
         {
             Social.ReportScore(PlayerPrefs.GetInt("HighScoreEasy"), "LEADERBOARD_ID_EASY", (bool success) => { });
             Social.ReportScore(PlayerPrefs.GetInt("HighScoreHard"), "LEADERBOARD_ID_HARD", (bool success) => { });
